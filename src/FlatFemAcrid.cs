@@ -21,8 +21,8 @@ namespace FlatFemAcrid {
             // The bundle is registered under the "@FlatFemAcrid" prefix; every Resources.Load path
             // below must start with that prefix to resolve from this bundle.
             using (Stream assetStream = Assembly.GetExecutingAssembly().GetManifestResourceStream("FlatFemAcrid.femcrid")) {
-                AssetBundle asset = AssetBundle.LoadFromStream(assetStream);
-                ResourcesAPI.AddProvider(new AssetBundleResourcesProvider("@FlatFemAcrid", asset));
+                AssetBundle bundle = AssetBundle.LoadFromStream(assetStream);
+                ResourcesAPI.AddProvider(new AssetBundleResourcesProvider("@FlatFemAcrid", bundle));
             }
             // Skins are added only after the original SurvivorCatalog.Init has run, because
             // GetSurvivorDef and the body prefab's skin controller are read from the populated
