@@ -40,13 +40,12 @@ namespace FlatFemAcrid {
         /// </summary>
         void AddFlatFemAcridSkin() {
 
-            SurvivorDef survivorDef = SurvivorCatalog.GetSurvivorDef(SurvivorIndex.Croco);
-            GameObject gameObject = survivorDef.bodyPrefab;
+            GameObject bodyPrefab = SurvivorCatalog.GetSurvivorDef(SurvivorIndex.Croco).bodyPrefab;
             // Inactive children are included so the renderer indices stay the same whether or not
             // parts of the model are enabled; indices 2 and 3 are used below for the body and the
             // spines.
-            Renderer[] renderers = gameObject.GetComponentsInChildren<Renderer>(true);
-            ModelSkinController controller = gameObject.GetComponentInChildren<ModelSkinController>();
+            Renderer[] renderers = bodyPrefab.GetComponentsInChildren<Renderer>(true);
+            ModelSkinController controller = bodyPrefab.GetComponentInChildren<ModelSkinController>();
             GameObject root = controller.gameObject;
             
             LoadoutAPI.SkinDefInfo skinMaskDefInfo = new LoadoutAPI.SkinDefInfo {
@@ -137,7 +136,7 @@ namespace FlatFemAcrid {
             // is not seen there; the Croco entry is replaced with the enlarged array through
             // reflection.
             SkinDef[][] newSkins = Reflection.GetFieldValue<SkinDef[][]>(typeof(BodyCatalog), "skins");
-            newSkins[BodyCatalog.FindBodyIndex(gameObject)] = controller.skins;
+            newSkins[BodyCatalog.FindBodyIndex(bodyPrefab)] = controller.skins;
             Reflection.SetFieldValue(typeof(BodyCatalog), "skins", newSkins);
         }
     }
