@@ -48,7 +48,7 @@ namespace FlatFemAcrid {
             ModelSkinController controller = bodyPrefab.GetComponentInChildren<ModelSkinController>();
             GameObject root = controller.gameObject;
             
-            LoadoutAPI.SkinDefInfo skinMaskDefInfo = new LoadoutAPI.SkinDefInfo {
+            LoadoutAPI.SkinDefInfo skinFlattie = new LoadoutAPI.SkinDefInfo {
                 Icon = LoadoutAPI.CreateSkinIcon(Color.magenta, new Color(0.556f, 0.933f, 0.286f), new Color(0.384f, 0.023f, 0.6f), new Color(0.831f, 0.862f, 0.619f)),
                 Name = "FLATFEMACRID_SKIN",
                 NameToken = "Flattie",
@@ -127,7 +127,7 @@ namespace FlatFemAcrid {
             // Each skin is appended by growing the array one slot and filling the last index, so
             // the order here sets the order of the new skins after the existing ones.
             Array.Resize(ref controller.skins, controller.skins.Length + 1);
-            controller.skins[controller.skins.Length - 1] = LoadoutAPI.CreateNewSkinDef(skinMaskDefInfo);
+            controller.skins[controller.skins.Length - 1] = LoadoutAPI.CreateNewSkinDef(skinFlattie);
 
             Array.Resize(ref controller.skins, controller.skins.Length + 1);
             controller.skins[controller.skins.Length - 1] = LoadoutAPI.CreateNewSkinDef(skinAlbino);
